@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -8,19 +9,19 @@ namespace CS_Example1.Tests
     // One class, since every test swaps the shared Console.
     public class AppTests
     {
-        private static string[] Run()
+        private static List<string> Run()
         {
             var output = new StringWriter();
             Console.SetOut(output);
             Console.SetIn(new StringReader(""));
             App.Main(new string[0]);
-            return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+            return output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
         }
 
         [Fact]
         public void PrintsIdentityAfterInitialize()
         {
-            var lines = Run().ToList();
+            var lines = Run();
             int initialized = lines.IndexOf("  Driver Initialized");
             Assert.True(initialized >= 0);
             Assert.StartsWith("Revision:", lines[initialized + 1]);
@@ -30,7 +31,7 @@ namespace CS_Example1.Tests
         [Fact]
         public void PrintsFirstFiftyWaveformPoints()
         {
-            var lines = Run().ToList();
+            var lines = Run();
             int points = lines.FindIndex(l => l.StartsWith("  Points: "));
             Assert.True(int.Parse(lines[points].Split(',')[0].Substring(10)) > 50);
             Assert.Equal(50, lines[points + 2].Split(", ", StringSplitOptions.RemoveEmptyEntries).Length);
@@ -39,7 +40,7 @@ namespace CS_Example1.Tests
         [Fact]
         public void DrainsErrorQueueUntilCodeZero()
         {
-            var lines = Run().ToList();
+            var lines = Run();
             int query = lines.FindIndex(l => l.StartsWith("ErrorQuery: "));
             Assert.StartsWith("ErrorQuery: 0,", lines[query]);
             Assert.Equal("  Driver Closed", lines[query + 1]);
@@ -48,9 +49,9 @@ namespace CS_Example1.Tests
         [Fact]
         public void ClosesDriverBeforeDone()
         {
-            var lines = Run().ToList();
-            Assert.True(lines.IndexOf("  Driver Closed") >= 0);
-            Assert.True(lines.IndexOf("  Driver Closed") < lines.IndexOf("Done - Press Enter to Exit"));
+            var lines = Run();
+            int closed = lines.IndexOf("  Driver Closed");
+            Assert.True(closed >= 0 && closed < lines.IndexOf("Done - Press Enter to Exit"));
         }
     }
 }
