@@ -59,23 +59,23 @@ namespace CS_Example1
                 // Read Waveform Data
                 AgilentInfiniiumTimeOutEnum maxTimeMilliseconds = (AgilentInfiniiumTimeOutEnum)(-1);
                 double[] waveformArray = {0};
-                double cookie, xInc;
+                double initialX, xInc;
                 int actualPoints;
                 
-                cookie = 0;
+                initialX = 0;
                 xInc = 0;
 
                 System.Console.WriteLine("Reading waveform data...");
                 // The array and both doubles are passed by ref, so the driver replaces them; the
                 // single-element initial array is only a placeholder, and the length must be read
                 // back afterwards.
-                driver.Measurements["Channel1"].ReadWaveform(maxTimeMilliseconds, ref waveformArray, ref cookie, ref xInc);
+                driver.Measurements["Channel1"].ReadWaveform(maxTimeMilliseconds, ref waveformArray, ref initialX, ref xInc);
                 
                 // Taken from the returned array, since ReadWaveform reports no separate point
-                // count; the cookie value is printed as the initial X.
+                // count.
                 actualPoints = waveformArray.Length;
 		            System.Console.Write("  Points: {0},  pInitialX: {1},  pXIncrement: {2}\n  Initial Waveform Data:\n  ", 
-		                actualPoints, cookie, xInc);
+		                actualPoints, initialX, xInc);
                 
                 // Display the points read (limit to 50 points).
                 int pointsToDisplay = actualPoints;
